@@ -267,10 +267,10 @@ namespace ViewFile
       int delta = 0;
 
       // Multiplying before dividing keeps partial deltas. With 3 lines per notch, a full notch of
-      // 120 gives 3 and a delta of 40 gives 1. A forward (positive) delta moves toward later rows.
+      // 120 gives 3 and a delta of 40 gives 1. A forward (positive) delta moves toward earlier rows.
       delta = e.Delta * this.mouse_wheel_scroll_lines /
               DELTA_UNITS_OF_WHEEL_MOVEMENT;
-      this.new_value = delta + this.textbox_VSB.Value;
+      this.new_value = this.textbox_VSB.Value - delta;
       this.display_input_file();
 
       return;
@@ -454,8 +454,9 @@ namespace ViewFile
         input_file_info = new System.IO.FileInfo(this.input_filename);
         this.file_bytes = (int)input_file_info.Length;
         this.file_size_TB.Text = this.file_bytes.ToString();
-        // file_lines becomes the scrollbar Maximum in display_file; for 20 bytes this gives 3.
-        this.file_lines = (this.file_bytes + ViewFile.MAXIMUM_ENTRIES_PER_LINE) / ViewFile.MAXIMUM_ENTRIES_PER_LINE;
+        // file_lines becomes the scrollbar Maximum in display_file; for 20 bytes this gives 3, and
+        // for 160 bytes 20.
+        this.file_lines = (this.file_bytes + ViewFile.MAXIMUM_ENTRIES_PER_LINE - 1) / ViewFile.MAXIMUM_ENTRIES_PER_LINE;
         status = true;
       }
       catch (System.Exception ex)
