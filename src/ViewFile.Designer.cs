@@ -12,7 +12,7 @@ namespace ViewFile
     #region Windows_Forms_ViewFile_Form_Global_Variables
     private bool display_changed = true;
     private System.IO.FileStream file_stream = null;
-    private int file_bytes = 0;
+    private long file_bytes = 0;
     private int file_lines = 0;
     private bool hexadecimal = true;
     private string input_filename = string.Empty;
@@ -24,7 +24,7 @@ namespace ViewFile
     private int maximum_textbox_lines = 0;
     private int mouse_wheel_scroll_lines = System.Windows.Forms.SystemInformation.MouseWheelScrollLines;
     private int new_value = 0;
-    private int start_at = 0;
+    private long start_at = 0;
     private System.Windows.Forms.VScrollBar textbox_VSB = null;
     private System.Windows.Forms.Timer timer = null;
     private System.Windows.Forms.ToolTip tool_tip = new System.Windows.Forms.ToolTip();

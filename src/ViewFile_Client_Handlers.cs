@@ -8,7 +8,7 @@ namespace ViewFile
     /// </summary>
     private void
     read_data(System.IO.FileStream stream,
-              int byte_offset, byte[] data, ref int bytes_read)
+              long byte_offset, byte[] data, ref int bytes_read)
     {
       bytes_read = 0;
 
@@ -50,7 +50,7 @@ namespace ViewFile
     private void
     complete_line(ref System.Text.StringBuilder ch_buffer,
                    ref System.Text.StringBuilder digits_buffer,
-                   ref int starting_byte,
+                   ref long starting_byte,
                    ref System.Windows.Forms.TextBox text_box)
     {
       ch_buffer.AppendFormat("    | {0,10:D} | ",starting_byte);
@@ -72,14 +72,14 @@ namespace ViewFile
     {
       byte[] buffer = new byte[MAXIMUM_BUFFER];
       int buffer_index = 0;
-      int byte_offset = 0;
+      long byte_offset = 0;
       int bytes_read = 0;
       System.Text.StringBuilder ch_buffer = new System.Text.StringBuilder();
       System.Text.StringBuilder digits_buffer = new System.Text.StringBuilder();
       int lines = 0;
       int remaining_bytes = 0;
       int remaining_entries = 0;
-      int starting_byte = 0;
+      long starting_byte = 0;
 
       // new_value is clamped into 0 through Maximum minus VSB_WIDTH before it is compared with or
       // assigned to the scrollbar. This way Home, End and large wheel or key steps land on the
@@ -103,7 +103,7 @@ namespace ViewFile
       System.Windows.Forms.ControlExtensions.Suspend(this.contents_TB);
       this.contents_TB.Clear();
       // new_value counts rows, so row 5 starts at byte 40.
-      byte_offset = this.new_value * MAXIMUM_ENTRIES_PER_LINE;
+      byte_offset = (long)this.new_value * MAXIMUM_ENTRIES_PER_LINE;
       this.textbox_VSB.Value = this.new_value;
       this.read_data(this.file_stream,byte_offset,buffer,ref bytes_read);
       // For example, 13 bytes read give one full row and 5 leftover entries.
@@ -209,7 +209,7 @@ namespace ViewFile
     private void
     display_file()
     {
-      this.new_value = this.start_at / MAXIMUM_ENTRIES_PER_LINE;
+      this.new_value = (int)(this.start_at / MAXIMUM_ENTRIES_PER_LINE);
       this.textbox_VSB.Minimum = 0;
       this.textbox_VSB.Maximum = this.file_lines;
       this.textbox_VSB.Value = 0;
@@ -435,6 +435,7 @@ namespace ViewFile
         message = ex.Message;
         this.input_filename = string.Empty;
       }
+      open_file_dlg.Dispose();
       if (message.Length > 0)
       {
         System.Windows.Forms.MessageBox.Show(message,"Failed to retrieve input file name");
@@ -452,11 +453,11 @@ namespace ViewFile
       try
       {
         input_file_info = new System.IO.FileInfo(this.input_filename);
-        this.file_bytes = (int)input_file_info.Length;
+        this.file_bytes = input_file_info.Length;
         this.file_size_TB.Text = this.file_bytes.ToString();
         // file_lines becomes the scrollbar Maximum in display_file; for 20 bytes this gives 3, and
         // for 160 bytes 20.
-        this.file_lines = (this.file_bytes + ViewFile.MAXIMUM_ENTRIES_PER_LINE - 1) / ViewFile.MAXIMUM_ENTRIES_PER_LINE;
+        this.file_lines = (int)((this.file_bytes + ViewFile.MAXIMUM_ENTRIES_PER_LINE - 1) / ViewFile.MAXIMUM_ENTRIES_PER_LINE);
         status = true;
       }
       catch (System.Exception ex)
@@ -482,18 +483,18 @@ namespace ViewFile
         System.Windows.Forms.MessageBox.Show("A value for Start At must be supplied","Missing Start At");
         status = false;
       }
-      else if (int.TryParse(this.start_at_TB.Text.Trim(),out this.start_at))
+      else if (long.TryParse(this.start_at_TB.Text.Trim(),out this.start_at))
       {
         if (this.start_at < this.file_bytes)
         {
           if ((this.start_at % ViewFile.MAXIMUM_ENTRIES_PER_LINE) != 0)
           {
-            int number_of_complete_lines =
+            long number_of_complete_lines =
               this.start_at / ViewFile.MAXIMUM_ENTRIES_PER_LINE;
             this.start_at = ViewFile.MAXIMUM_ENTRIES_PER_LINE * number_of_complete_lines;
             this.start_at_TB.Text = this.start_at.ToString();
             System.Windows.Forms.MessageBox.Show(string.Format("Start At changed to {0} (even multiple of 8)",this.start_at),"Start At Adjusted");
-            this.new_value = this.start_at;
+            this.new_value = (int)this.start_at;
           }
           status = true;
         }
