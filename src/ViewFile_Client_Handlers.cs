@@ -81,12 +81,12 @@ namespace ViewFile
       int remaining_entries = 0;
       long starting_byte = 0;
 
-      // new_value is clamped into 0 through Maximum minus VSB_WIDTH before it is compared with or
-      // assigned to the scrollbar. This way Home, End and large wheel or key steps land on the
+      // new_value is clamped into 0 through Maximum minus MAXIMUM_LINES before it is compared with
+      // or assigned to the scrollbar. This way Home, End and large wheel or key steps land on the
       // nearest allowed row.
       this.new_value = System.Math.Max(0,System.Math.Min(this.new_value,
                                            this.textbox_VSB.Maximum - 
-                                            VSB_WIDTH));
+                                            MAXIMUM_LINES));
       // Without a display change, a request for the row already shown returns without redrawing.
       // This keeps a key held at either end from redrawing on every tick.
       if (!this.display_changed)
