@@ -21,23 +21,23 @@ namespace ViewFile
     /// <summary>
     /// Each entry is four characters wide in both modes: "XX" plus two spaces, or three
     /// right-aligned digits plus one space. This keeps the offset column aligned. The matching
-    /// printable form goes to digits_buffer.
+    /// printable form goes to ch_buffer.
     /// </summary>
     private void
-    insert_a_byte(ref System.Text.StringBuilder ch_buffer,
-                  ref System.Text.StringBuilder digits_buffer,
+    insert_a_byte(ref System.Text.StringBuilder digits_buffer,
+                  ref System.Text.StringBuilder ch_buffer,
                   byte a_byte)
     {
 
       if (this.hexadecimal)
       {
-        ch_buffer.AppendFormat("{0:X2}  ", a_byte);
+        digits_buffer.AppendFormat("{0:X2}  ", a_byte);
       }
       else
       {
-        ch_buffer.AppendFormat("{0,3:D} ", a_byte);
+        digits_buffer.AppendFormat("{0,3:D} ", a_byte);
       }
-      digits_buffer.Append(Byte2String.byte_2_string(a_byte,this.use_SP));
+      ch_buffer.Append(Byte2String.byte_2_string(a_byte,this.use_SP));
 
       return;
     }
@@ -48,15 +48,15 @@ namespace ViewFile
     /// for the next row.
     /// </summary>
     private void
-    complete_line(ref System.Text.StringBuilder ch_buffer,
-                   ref System.Text.StringBuilder digits_buffer,
+    complete_line(ref System.Text.StringBuilder digits_buffer,
+                   ref System.Text.StringBuilder ch_buffer,
                    ref long starting_byte,
                    ref System.Windows.Forms.TextBox text_box)
     {
-      ch_buffer.AppendFormat("    | {0,10:D} | ",starting_byte);
+      digits_buffer.AppendFormat("    | {0,10:D} | ",starting_byte);
       starting_byte += MAXIMUM_ENTRIES_PER_LINE;
-      ch_buffer.Append(digits_buffer.ToString());
-      text_box.AppendText(ch_buffer.ToString());
+      digits_buffer.Append(ch_buffer.ToString());
+      text_box.AppendText(digits_buffer.ToString());
       text_box.AppendText(System.Environment.NewLine);
       ch_buffer.Length = 0;
       digits_buffer.Length = 0;
@@ -118,24 +118,24 @@ namespace ViewFile
       {
         for (int j = 0;j < MAXIMUM_ENTRIES_PER_LINE;j++)
         {
-          this.insert_a_byte(ref ch_buffer,ref digits_buffer,buffer[buffer_index++]);
+          this.insert_a_byte(ref digits_buffer,ref ch_buffer,buffer[buffer_index++]);
         }
-        this.complete_line(ref ch_buffer,ref digits_buffer,ref starting_byte,ref this.contents_TB);
+        this.complete_line(ref digits_buffer,ref ch_buffer,ref starting_byte,ref this.contents_TB);
       }
       if (remaining_entries > 0)
       {
         for (int j = 0;j < remaining_entries;j++)
         {
-          this.insert_a_byte(ref ch_buffer,ref digits_buffer,buffer[buffer_index++]);
+          this.insert_a_byte(ref digits_buffer,ref ch_buffer,buffer[buffer_index++]);
         }
         // Each missing entry is padded with four spaces, the width of a filled entry, so a short
         // last row keeps its columns aligned. Five leftover entries get 3 pads.
         remaining_bytes = MAXIMUM_ENTRIES_PER_LINE - remaining_entries;
         for (int j = 0; j < remaining_bytes;j++)
         {
-          ch_buffer.Append("    ");
+          digits_buffer.Append("    ");
         }
-        this.complete_line(ref ch_buffer,ref digits_buffer,ref starting_byte,ref this.contents_TB);
+        this.complete_line(ref digits_buffer,ref ch_buffer,ref starting_byte,ref this.contents_TB);
       }
 
       // Puts the caret at the top so the box shows the first row rather than the end of the
