@@ -3,10 +3,10 @@ namespace ViewFile
   public partial class ViewFile : System.Windows.Forms.Form
   {
     #region Windows_Forms_ViewFile_Size
+    private const string BROWSE_PROMPT = "Browse to file you want displayed";
     /// <summary>
     /// Wheel deltas arrive in units of 120 per notch, which is the standard Windows wheel step.
     /// </summary>
-    private const string BROWSE_PROMPT = "Browse to file you want displayed";
     private const int DELTA_UNITS_OF_WHEEL_MOVEMENT = 120;
     /// <summary>
     /// SPACE and TILDE bound the printable ASCII range, 32 to 126, that is measured to find the
