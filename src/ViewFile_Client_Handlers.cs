@@ -224,7 +224,6 @@ namespace ViewFile
     private bool
     browse()
     {
-      string message = string.Empty;
       bool retval = false;
 
       this.start_at_and_go_GB.Visible = false;
@@ -567,7 +566,7 @@ namespace ViewFile
       System.Windows.Forms.CheckBox chk_box =
         (System.Windows.Forms.CheckBox)sender;
       bool checked_changed = chk_box.Checked;
-      string chk_box_name = chk_box.Name.ToString();
+      string chk_box_name = chk_box.Name;
 
       switch(chk_box_name)
       {
