@@ -58,7 +58,7 @@ namespace ViewFile
       return;
     }
 
-    #region Windows_Form_Desginer_generated_code
+    #region Windows_Form_Designer_generated_code
 
     /// <summary>
     /// Required designer variable.

@@ -201,7 +201,7 @@ namespace ViewFile
     }
 
     #region ViewFile_Client_Handlers
-    #region Windows_Formfile__Display_Methods
+    #region Windows_Forms_ViewFile_Display_Methods
     /// <summary>
     /// Converts the start byte to a row and sets the scrollbar range to the file's row count before
     /// drawing.
