@@ -338,7 +338,7 @@ namespace ViewFile
     private void
     determine_textbox_geometry(System.Windows.Forms.TextBox text_box)
     {
-      int maximum_ascent = 0;
+      int maximum_height = 0;
       System.Drawing.Font font = text_box.Font;
       // An unbounded proposed area keeps wrapping from affecting the measured height.
       System.Drawing.Size proposed_text_area = 
@@ -347,18 +347,18 @@ namespace ViewFile
       for (int code = SPACE; code <= TILDE;code++)
       {
         char ch = System.Convert.ToChar(code);
-        System.Drawing.Size ascent =
+        System.Drawing.Size text_size =
           System.Windows.Forms.TextRenderer.MeasureText(ch.ToString(),
             font,proposed_text_area,
             System.Windows.Forms.TextFormatFlags.Default);
           
-        if (ascent.Height > maximum_ascent)
+        if (text_size.Height > maximum_height)
         {
-          maximum_ascent = ascent.Height;
+          maximum_height = text_size.Height;
         }
       }
 
-      this.maximum_textbox_lines = (text_box.Size.Height) / maximum_ascent;
+      this.maximum_textbox_lines = text_box.Size.Height / maximum_height;
     }
 
     private void
